@@ -120,15 +120,14 @@ namespace UnityEngine
                 b.awoken = true;
                 Call(b, "Awake");
             }
-            foreach (MonoBehaviour b in Live().Where(b => b.awoken && !b.started))
-                if (b.enabled)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
-            foreach (MonoBehaviour b in Live().Where(b => b.started))
-                if (b.enabled)
-                    Call(b, "Update");
+            // Enabled is read as each behaviour's turn comes: a Start may switch off a later one.
+            foreach (MonoBehaviour b in Live().Where(b => b.awoken && !b.started && b.enabled))
+            {
+                b.started = true;
+                Call(b, "Start");
+            }
+            foreach (MonoBehaviour b in Live().Where(b => b.started && b.enabled))
+                Call(b, "Update");
             Time.time += Time.deltaTime;
             List<(float due, Action action)> due = pending.FindAll(p => p.due <= Time.time);
             pending.RemoveAll(p => p.due <= Time.time);
