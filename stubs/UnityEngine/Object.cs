@@ -55,6 +55,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
+        // The components of type T on every active object.
+        internal static IEnumerable<T> Live<T>() => all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>());
+
         public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.activeSelf && g.tag == tag).ToArray();
 
         // Calls the method on every MonoBehaviour of the object, disabled ones too.
@@ -148,7 +151,7 @@ namespace UnityEngine
             SceneManagement.SceneManager.LoadScene(0);
         }
 
-        static MonoBehaviour[] Live() => GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray();
+        static MonoBehaviour[] Live() => GameObject.Live<MonoBehaviour>().ToArray();
 
         internal static void Schedule(float delay, Action action) => pending.Add((Time.time + delay, action));
 

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (Unity 5's API): colliders, rigid bodies and navigation as plain
 // data. Nothing is simulated; a ray meets each collider as the plane through it facing its up.
 using System;
-using System.Linq;
 using Numerics = System.Numerics;
 
 namespace UnityEngine
@@ -47,7 +46,7 @@ namespace UnityEngine
             hitInfo = default;
             Numerics.Vector3 ray = Numerics.Vector3.Normalize(direction.N);
             float nearest = maxDistance;
-            foreach (Collider collider in GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Collider>()))
+            foreach (Collider collider in GameObject.Live<Collider>())
             {
                 Numerics.Vector3 normal = collider.transform.up.N;
                 float facing = Numerics.Vector3.Dot(ray, normal);
