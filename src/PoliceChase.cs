@@ -19,6 +19,10 @@ public class PoliceChase : MonoBehaviour
 
     private void OnTriggerEnter(Collider pCollider)
     {
+		// Disabled once the level is over; trigger events still arrive then.
+		if (!enabled) {
+			return;
+		}
 		StringBuilder logInfo = new StringBuilder ();
 		if (Debug.isDebugBuild) {
 			logInfo.Append ("PoliceChase.OnTriggerEnter(");

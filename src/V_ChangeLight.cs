@@ -21,6 +21,12 @@ public class V_ChangeLight : MonoBehaviour {
         Invoke("switchLight", 0.2f);
 	}
     void switchLight(){
+        // While disabled the lights keep still, and the check repeats until the component is enabled.
+        if (!enabled)
+        {
+            Invoke("switchLight", 0.2f);
+            return;
+        }
         if (m_iIndex == 0)
         {
             for (byte i = 0; i < m_goLights.Length / 2; i++)

@@ -89,6 +89,8 @@ public class V_SceneGameCanvas: M_SceneBase {
         m_goPanelFailed.blocksRaycasts = true;
         PlayClickSound();
         SetControlsVisible(false);
+		// A failed level can no longer be completed by the police car's contacts.
+		m_PoliceChase.enabled = false;
 		this.enabled = false;
     }
     public void ShowPanelCompleted()

@@ -101,6 +101,9 @@ public class LevelTests
         Assert.False(scene.m_Robber.enabled || scene.m_PoliceChase.enabled);
         Assert.True(scene.m_asRadio.isPlaying);
         AssertShown(scene.m_cgCompleted, scene);
+        // Touching the caught robber again pays no second win.
+        scene.Touch(scene.m_cldRobber);
+        Assert.Equal(1, PlayerPrefs.GetInt("star"));
 
         // The last bomb of a level with no robber to release completes it.
         PlayerLoop.Reset();
@@ -129,6 +132,9 @@ public class LevelTests
         Assert.False(scene.m_Robber.enabled);
         AssertShown(scene.m_cgFailed, scene);
         Assert.True(scene.m_ReachDestination == null);
+        // Catching the robber after the level has failed completes nothing.
+        scene.Touch(scene.m_cldRobber);
+        Assert.Equal((0f, 0), (scene.m_cgCompleted.alpha, PlayerPrefs.GetInt("star")));
 
         scene.m_Robber.enabled = true;
         robber.SendMessage("OnTriggerEnter", scene.m_cldDestination);
@@ -146,6 +152,19 @@ public class LevelTests
         Assert.Equal(new[] { false, true, true }, scene.m_goLights.Select(l => l.activeSelf));
         PlayerLoop.Frame(0.1f);
         Assert.Equal(new[] { true, false, false }, scene.m_goLights.Select(l => l.activeSelf));
+        PlayerLoop.Frame(0.2f);
+        Assert.Equal(new[] { false, true, true }, scene.m_goLights.Select(l => l.activeSelf));
+
+        // Lights whose Start comes before PoliceChase's keep still until the game starts.
+        PlayerLoop.Reset();
+        scene = new LevelScene(45f);
+        scene.m_PoliceChase.enabled = false;
+        PlayerLoop.Frame(0f);
+        scene.m_PoliceChase.enabled = true;
+        PlayerLoop.Frame(0.2f);
+        PlayerLoop.Frame(0.2f);
+        Assert.All(scene.m_goLights, l => Assert.True(l.activeSelf));
+        scene.m_btnStart.onClick.Invoke();
         PlayerLoop.Frame(0.2f);
         Assert.Equal(new[] { false, true, true }, scene.m_goLights.Select(l => l.activeSelf));
 
