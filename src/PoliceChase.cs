@@ -33,15 +33,15 @@ public class PoliceChase : MonoBehaviour
 			// Bombs still present in m_goBooms are counted; destroyed entries compare equal to
 			// null, so while more than one remains the touched one is only removed.
 			case "boom":
-			byte useBoomCount = 0;
+			byte remainingBoomCount = 0;
 			for (byte i = 0; i < m_goBooms.Length; i++) {
 				if (m_goBooms[i] != null) {
-					useBoomCount++;
+					remainingBoomCount++;
 				}
 			}
 			// This count includes the bomb being touched, because Destroy takes effect only at the
 			// end of the frame.
-			if (useBoomCount > 1) {
+			if (remainingBoomCount > 1) {
 				if (Debug.isDebugBuild) {
 					Debug.Log (logInfo.ToString ());
                 }
