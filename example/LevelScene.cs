@@ -101,7 +101,7 @@ public class LevelScene
         m_Chaser.rigid = goChaser.AddComponent<Rigidbody>();
         WheelCollider[] colliders = new WheelCollider[4];
         Transform[] wheels = new Transform[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < colliders.Length; i++)
         {
             colliders[i] = Add<WheelCollider>("WheelCollider" + i, new Vector3(i % 2 * 2f - 1f, 0.5f, i / 2 * -3f - 18.5f));
             colliders[i].transform.parent = goChaser.transform;
