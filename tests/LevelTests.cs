@@ -10,7 +10,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of src/ played through a level scene, each test from a clean engine.
+/// What each script of src/ does, played through a level scene, each test from a clean engine.
 /// </summary>
 public class LevelTests
 {
